@@ -1,0 +1,9 @@
+namespace Evmera
+{
+    namespace NotifcationArgs
+    {
+        public interface IArgs
+        {
+        }
+    }
+}

@@ -1,0 +1,2 @@
+// Blank placeholder: a renderer is not rebuilt here.
+Shader "Evmera/VisibilityCheckStencilShader" {}
