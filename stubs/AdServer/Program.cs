@@ -24,11 +24,13 @@ var builder = WebApplication.CreateBuilder(args);
 builder.WebHost.ConfigureKestrel(options => options.Listen(IPAddress.Loopback, port));
 builder.Logging.SetMinimumLevel(LogLevel.Warning);
 
-// server.json: apps, debugDevices, failures { "<path>": count of 500 answers }, localization, settings, ads
+// server.json: apps, debugDevices, failures { "<path>": count of 500 answers }, delays { "<path>": milliseconds },
+// localization, settings, ads
 var data = JsonNode.Parse(File.ReadAllText(Path.Combine(dataDir, "server.json")));
 var apps = data["apps"].AsArray().Select(n => (string)n).ToHashSet();
 var debugDevices = data["debugDevices"].AsArray().Select(n => (string)n).ToHashSet();
 var failures = data["failures"].AsObject().ToDictionary(p => p.Key.TrimStart('/'), p => (int)p.Value);
+var delays = data["delays"].AsObject().ToDictionary(p => p.Key.TrimStart('/'), p => (int)p.Value);
 var ads = data["ads"].AsArray().ToList();
 
 var gate = new object();
@@ -58,6 +60,8 @@ app.Use(async (context, next) =>
             fail = true;
         }
     }
+    if (delays.TryGetValue(key, out var delay))
+        await System.Threading.Tasks.Task.Delay(delay);
     if (fail)
     {
         context.Response.StatusCode = 500;

@@ -46,6 +46,12 @@ namespace UnityEngine
             Input.Click();
         }
 
+        // a native plug-in's UnitySendMessage: calls the method of the named object's components with the message
+        public static void SendMessage(string objectName, string methodName, string message)
+        {
+            Engine.GameObjects.Find(gameObject => gameObject.name == objectName).SendMessage(methodName, message);
+        }
+
         // OnApplicationQuit on every active MonoBehaviour
         public static void Quit()
         {

@@ -9,12 +9,11 @@ namespace UnityEngine.UI
         {
         }
 
-        private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+        private readonly ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
         public ButtonClickedEvent onClick
         {
             get { return this.m_OnClick; }
-            set { this.m_OnClick = value; }
         }
     }
 }
