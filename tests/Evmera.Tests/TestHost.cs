@@ -29,6 +29,9 @@ namespace Evmera.Tests
 
         public string DataDir { get; private set; }
 
+        // whether Dispose ends the test's scene first
+        public bool EndsScene = true;
+
         // edit: changes to server.json (a copy) before the server starts
         public AdServer(Action<JsonNode> edit = null)
         {
@@ -79,6 +82,12 @@ namespace Evmera.Tests
 
         public void Dispose()
         {
+            // the test's scene ends while its server still answers, so that none of its requests reach the next test
+            if (EndsScene && Session.IsActive)
+            {
+                SceneManager.LoadScene("End");
+                Host.Run(1f);
+            }
             process.Kill();
             process.WaitForExit();
             Directory.Delete(DataDir, true);
@@ -152,7 +161,7 @@ namespace Evmera.Tests
         private void OnLog(string condition, string stackTrace, LogType type)
         {
             if (type == LogType.Exception)
-                Exceptions.Add(condition);
+                Exceptions.Add(condition + "\n" + stackTrace);
         }
     }
 

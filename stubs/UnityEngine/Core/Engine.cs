@@ -492,8 +492,8 @@ namespace UnityEngine
                 {
                     component.destroyed = true;
                 }
-                gameObject.destroyed = true;
                 GameObjects.Remove(gameObject);
+                gameObject.destroyed = true;
             }
         }
 

@@ -34,6 +34,9 @@ namespace Evmera
 
                     if (parent == null)
                     {
+                        // the views are built once (DebugViewManager), so their canvas outlives scene loads
+                        // as the SDK's own object does
+                        gameObject.hideFlags = HideFlags.DontSave;
                         AddCanvas(gameObject);
                     }
                     else
