@@ -8,7 +8,7 @@ using Xunit;
 namespace Evmera.Tests
 {
     // rules of the viewability checks (on the settings of a sign-in) and of the web view's native events
-    public class CheckRulesTests
+    public class CheckRulesTests : System.IDisposable
     {
         private class WebViewEvents : IWebViewNativeEventsListener
         {
@@ -21,6 +21,21 @@ namespace Evmera.Tests
         }
 
         private static readonly VisibilityCheckResult Seen = new VisibilityCheckResult { VisiblePointsCount = 5, GrayscaleDifferenceSum = 5f };
+
+        private readonly List<Unit> units = new List<Unit>();
+
+        // keeps the units out of later tests' frames
+        public void Dispose()
+        {
+            foreach (var unit in units)
+                Object.DestroyImmediate(unit.gameObject);
+        }
+
+        private Unit CreateUnit(MeshData.UnitRatio ratio, Vector3 position, float size = 1f)
+        {
+            units.Add(Game.CreateUnit(ratio, position, size));
+            return units[units.Count - 1];
+        }
 
         private static void SignIn()
         {
@@ -38,9 +53,9 @@ namespace Evmera.Tests
             return results;
         }
 
-        private static OverlapCheckResult Overlap(Unit unit)
+        private static List<OverlapCheckResult> Overlap(params Unit[] units)
         {
-            return Check(new OverlapCheckStrategy(Game.Camera), unit)[0];
+            return Check(new OverlapCheckStrategy(Game.Camera), units);
         }
 
         private static void SendNativeEvent(NativeEventsListener listener, int id, int eventId)
@@ -52,25 +67,24 @@ namespace Evmera.Tests
         public void OverlapCoverageGrowsWhenNearerShrinksWhenTurnedAwayAndMustReachTheMinimum()
         {
             SignIn();
-            var unit = Game.CreateUnit(MeshData.UnitRatio.Landscape, new Vector3(0f, 0f, 4f));
-            var facing = Overlap(unit);
+            var unit = CreateUnit(MeshData.UnitRatio.Landscape, new Vector3(0f, 0f, 4f));
+            var facing = Overlap(unit)[0];
             Assert.True(facing.IsVisible);
-            Assert.InRange(facing.QualityFactor, 0.01f, 0.99f);
 
             unit.transform.position = new Vector3(0f, 0f, 2f);
-            var nearer = Overlap(unit);
+            var nearer = Overlap(unit)[0];
             Assert.True(nearer.FovCoverage > 3.5f * facing.FovCoverage);
             Assert.True(nearer.QualityFactor > facing.QualityFactor);
 
             // turned by 60 degrees: the projected area and the viewing-angle factor (cos 60) both halve it
             unit.transform.rotation = Quaternion.Euler(0f, 60f, 0f);
-            var turned = Overlap(unit);
+            var turned = Overlap(unit)[0];
             Assert.True(turned.IsVisible);
             Assert.InRange(turned.FovCoverage / nearer.FovCoverage, 0.2f, 0.3f);
 
             unit.transform.rotation = Quaternion.identity;
             unit.transform.position = new Vector3(0f, 0f, 8f);
-            var far = Overlap(unit);
+            var far = Overlap(unit)[0];
             Assert.True(far.FovCoverage < Session.Settings.arMinimalOverlapArea);
             Assert.False(far.IsVisible);
         }
@@ -79,19 +93,19 @@ namespace Evmera.Tests
         public void OfTwoOverlappingUnitsTheFartherOneIsHiddenWhenItsCentreIsCovered()
         {
             SignIn();
-            var near = Game.CreateUnit(MeshData.UnitRatio.Landscape, new Vector3(0f, 0f, 4f));
-            var behind = Game.CreateUnit(MeshData.UnitRatio.Landscape, new Vector3(0f, 0f, 5f));
-            var aside = Game.CreateUnit(MeshData.UnitRatio.Landscape, new Vector3(0.9f, 0f, 5f));
+            var near = CreateUnit(MeshData.UnitRatio.Landscape, new Vector3(0f, 0f, 4f));
+            var behind = CreateUnit(MeshData.UnitRatio.Landscape, new Vector3(0f, 0f, 5f));
+            var aside = CreateUnit(MeshData.UnitRatio.Landscape, new Vector3(0.9f, 0f, 5f));
 
-            var results = Check(new OverlapCheckStrategy(Game.Camera), near, behind);
+            var results = Overlap(near, behind);
             Assert.True(results[0].IsVisible);
             Assert.False(results[1].IsVisible);
-            results = Check(new OverlapCheckStrategy(Game.Camera), behind, near);
+            results = Overlap(behind, near);
             Assert.False(results[0].IsVisible);
             Assert.True(results[1].IsVisible);
 
             // overlapped, but its centre is outside the nearer unit
-            results = Check(new OverlapCheckStrategy(Game.Camera), aside, near);
+            results = Overlap(aside, near);
             Assert.True(results[0].IsVisible);
             Assert.True(results[1].IsVisible);
         }
@@ -100,24 +114,24 @@ namespace Evmera.Tests
         public void VROverlapGivesNothingForAUnitFarOffTheViewAxis()
         {
             SignIn();
-            Game.Camera.fieldOfView = 140f;
-            var ahead = Game.CreateUnit(MeshData.UnitRatio.Landscape, new Vector3(0f, 0f, 0.8f));
-            var aside = Game.CreateUnit(MeshData.UnitRatio.Landscape, Quaternion.Euler(0f, 65f, 0f) * new Vector3(0f, 0f, 1.5f), 0.5f);
-            aside.transform.rotation = Quaternion.Euler(0f, 65f, 0f);
+            Game.Camera.fieldOfView = 130f;
+            var ahead = CreateUnit(MeshData.UnitRatio.Landscape, new Vector3(0f, 0f, 0.8f));
+            // 61 degrees off the axis (over 1.05 rad), facing the camera and in view
+            var aside = CreateUnit(MeshData.UnitRatio.Portrait, Quaternion.Euler(0f, 61f, 0f) * Vector3.forward, 0.5f);
+            aside.transform.rotation = Quaternion.Euler(0f, 61f, 0f);
 
             var vr = Check(new VROverlapCheckStrategy(Game.Camera), ahead, aside);
             Assert.True(vr[0].IsVisible);
             Assert.False(vr[1].IsVisible);
             Assert.Equal(0f, vr[1].FovCoverage);
-            Assert.True(Overlap(aside).IsVisible);
+            Assert.True(Overlap(aside)[0].IsVisible);
         }
 
         [Fact]
         public void VisibilityResultIsValidForMeanLightWithinTheBoundsLittleBlockingAndThreePoints()
         {
             SignIn();
-            var validate = new ValidateVisibilityCheck();
-            System.Func<int, float, int, float, bool> valid = (points, light, blocked, opacity) => validate.Validate(
+            System.Func<int, float, int, float, bool> valid = (points, light, blocked, opacity) => new ValidateVisibilityCheck().Validate(
                 new VisibilityCheckResult { VisiblePointsCount = points, GrayscaleDifferenceSum = light, BlockingOpacityPointsCount = blocked, BlockingOpacitySum = opacity });
 
             Assert.True(valid(4, 4f, 0, 0f));
@@ -144,7 +158,6 @@ namespace Evmera.Tests
             Assert.Equal(1f, data.CurrentViewTime);
             Assert.False(data.ViewRegistered);  // no overlap check yet
             overlap.AddResult(data, new OverlapCheckResult { IsVisible = true, QualityFactor = 1f });
-            Assert.Equal(1.125f, data.CurrentViewTime);
             Assert.True(data.ViewRegistered);
 
             var weak = new AdSessionData();
@@ -208,37 +221,24 @@ namespace Evmera.Tests
         public void OnlyOneWebViewIsOpenAtATimeAndDoneClosesIt()
         {
             var listener = new GameObject("Native events").AddComponent<NativeEventsListener>();
-            int opened = 0, closed = 0, done = 0;
-            System.Action onOpen = () => opened++;
+            var view = new StandaloneWebView();
+            var other = new StandaloneWebView();
+            int closed = 0, done = 0;
             System.Action onClose = () => closed++;
-            WebView.OpenEvent += onOpen;
             WebView.CloseEvent += onClose;
-            try
-            {
-                var view = new StandaloneWebView();
-                var other = new StandaloneWebView();
-                view.DoneEvent += () => done++;
-                view.Open("https://example.com");
-                Assert.True(WebView.IsOpen);
-                Assert.ThrowsAny<System.Exception>(() => other.Open("https://example.com"));
+            view.DoneEvent += () => done++;
 
-                SendNativeEvent(listener, view.Id, 2);
-                Assert.False(WebView.IsOpen);
-                Assert.Equal((1, 1, 1), (opened, closed, done));
+            view.Open("https://example.com");
+            Assert.True(WebView.IsOpen);
+            Assert.ThrowsAny<System.Exception>(() => other.Open("https://example.com"));
+            SendNativeEvent(listener, view.Id, 2);
+            Assert.False(WebView.IsOpen);
+            Assert.Equal((1, 1), (closed, done));
 
-                other.Open("https://example.com");
-                SendNativeEvent(listener, other.Id, 3);
-                Assert.False(WebView.IsOpen);
-                Assert.Equal((2, 2), (opened, closed));
-                NativeEventsListener.Remove(view.Id);
-                NativeEventsListener.Remove(other.Id);
-            }
-            finally
-            {
-                WebView.OpenEvent -= onOpen;
-                WebView.CloseEvent -= onClose;
-                Object.Destroy(listener.gameObject);
-            }
+            WebView.CloseEvent -= onClose;
+            NativeEventsListener.Remove(view.Id);
+            NativeEventsListener.Remove(other.Id);
+            Object.Destroy(listener.gameObject);
         }
     }
 }

@@ -15,8 +15,9 @@ namespace Evmera.Tests
             using (var events = new SdkEvents())
             {
                 Game.Start();
-                var unit = Game.CreateUnit(MeshData.UnitRatio.Landscape, new Vector3(0f, 0f, 5f), 2f);
-                Assert.True(Game.RunUntil(() => events.Activated.Count == 1));
+                Game.CreateUnit(MeshData.UnitRatio.Landscape, new Vector3(0f, 0f, 5f), 2f);
+                Game.CreateUnit(MeshData.UnitRatio.WideLandscape, new Vector3(0f, 0f, -5f));
+                Assert.True(Game.RunUntil(() => events.Activated.Count == 1 && events.Failed.Count == 1));
                 try
                 {
                     EvmeraSettings.Platform = EvmeraSettings.Mode.VR;
@@ -25,6 +26,7 @@ namespace Evmera.Tests
                     Assert.Equal(2, server.Count("api/signin"));
                     Assert.Equal("VR", (string)server.Received("api/v2/getAd")[1]["applicationType"]);
                     Assert.Equal("VR", (string)server.Received("api/postImpression")[0]["applicationType"]);
+                    Assert.Empty(events.Exceptions);
                 }
                 finally
                 {
