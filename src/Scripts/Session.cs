@@ -61,9 +61,12 @@ namespace Evmera
             IsActive = false;
         }
 
+        /// <summary>
+        /// Drops the session's cookies; the token stays until the next sign-in replaces it,
+        /// so requests queued under this session still carry it.
+        /// </summary>
         public void Destroy()
         {
-            AccessToken = null;
             Cookies.Clear();
         }
 

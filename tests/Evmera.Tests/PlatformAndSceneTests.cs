@@ -43,7 +43,7 @@ namespace Evmera.Tests
             {
                 Game.Start();
                 var unit = Game.CreateUnit(MeshData.UnitRatio.Landscape, new Vector3(0f, 0f, 5f));
-                Assert.True(Game.RunUntil(() => events.Activated.Count == 1));
+                Assert.True(Game.RunUntil(() => events.Impressions.Count == 1));
 
                 SceneManager.LoadScene("Extra", LoadSceneMode.Additive);
                 Game.RunUntil(() => false, 1f);
@@ -51,7 +51,10 @@ namespace Evmera.Tests
                 Assert.True(unit != null && AdSessionsManager.Sessions[unit.Id].IsActive);
 
                 Game.Start();
+                Game.RunUntil(() => false, 1f);
                 Assert.Equal(2, server.Count("api/signin"));
+                // the old scene's summary carries the old session's token
+                Assert.NotNull((string)server.Received("api/postImpressionSummary")[0]["accessToken"]);
                 Assert.True(unit == null);
                 Assert.Equal(0, AdSessionsManager.Sessions.Count);
                 Assert.Empty(events.Exceptions);
