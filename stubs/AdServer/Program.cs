@@ -47,8 +47,6 @@ app.Use(async (context, next) =>
     context.Request.Body.Position = 0;
     context.Items["body"] = body;
     var received = context.Request.Path.Value;
-    // The SDK asks for some paths with a doubled slash (e.g. "//api/web-page-shown").
-    context.Request.Path = "/" + string.Join('/', received.Split('/', StringSplitOptions.RemoveEmptyEntries));
 
     var key = context.Request.Path.Value.Substring(1);
     var fail = false;

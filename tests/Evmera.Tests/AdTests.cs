@@ -15,7 +15,9 @@ namespace Evmera.Tests
         [Fact]
         public void ImageAdIsShownWithTheWatermarkAndReported()
         {
-            using (var server = new AdServer())
+            // its second stage, also an image, is built from that stage
+            using (var server = new AdServer(data => data["ads"].AsArray().First(ad => (string)ad["id"] == "landscape-image")["stages"]
+                .AsArray().Add(new JsonObject { ["name"] = "Image", ["file"] = "images/wide.jpg" })))
             using (var events = new SdkEvents())
             {
                 Game.Start();
@@ -26,6 +28,7 @@ namespace Evmera.Tests
                 Assert.Equal(480, material.mainTexture.width);
                 Assert.Equal(270, material.mainTexture.height);
                 Assert.NotNull(material.GetTexture("_WatermarkTex"));
+                Assert.EndsWith("wide.jpg", AdSessionsManager.Sessions[unit.Id].Behaviour.Child.AdStage.Url);
                 Assert.True(Game.RunUntil(() => server.Count("api/ad-rendered") == 1));
                 Assert.Equal("landscape-image", (string)server.Received("api/ad-rendered")[0]["adId"]);
             }

@@ -114,6 +114,12 @@ namespace Evmera.Tests
         public void VROverlapGivesNothingForAUnitFarOffTheViewAxis()
         {
             SignIn();
+            // 40 degrees off the axis: in the mono view, outside the stereo view (half the 60 degree field of view)
+            var side = CreateUnit(MeshData.UnitRatio.Portrait, Quaternion.Euler(0f, 40f, 0f) * Vector3.forward, 0.3f);
+            side.transform.rotation = Quaternion.Euler(0f, 40f, 0f);
+            Assert.True(Overlap(side)[0].IsVisible);
+            Assert.False(Check(new VROverlapCheckStrategy(Game.Camera), side)[0].IsVisible);
+
             Game.Camera.fieldOfView = 130f;
             var ahead = CreateUnit(MeshData.UnitRatio.Landscape, new Vector3(0f, 0f, 0.8f));
             // 61 degrees off the axis (over 1.05 rad), facing the camera and in view

@@ -36,6 +36,8 @@ namespace Evmera.Tests
                 Assert.Equal(Debug.GetLastLogs(3), ConsoleLines());
                 Debug.Log("new line");
                 Assert.EndsWith("new line", ConsoleLines().Last());
+                Debug.Log("{0} of {1}", "one", "two");
+                Assert.EndsWith("one of two", ConsoleLines().Last());
                 Assert.Equal(Debug.GetLastLogs(3), ConsoleLines());
                 Press("Expand");
                 Assert.Equal(Debug.GetLastLogs(30), ConsoleLines());

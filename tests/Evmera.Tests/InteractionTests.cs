@@ -54,7 +54,7 @@ namespace Evmera.Tests
                 Assert.True(Game.RunUntil(() => events.WebViewsOpened == 1));
 
                 SendNativeEvent(unit, 1);
-                Assert.True(Game.RunUntil(() => server.Count("/api/web-page-shown") == 1));
+                Assert.True(Game.RunUntil(() => server.Count("api/web-page-shown") == 1));
                 SendNativeEvent(unit, 3);
                 Game.RunUntil(() => events.WebViewsClosed == 1);
                 Assert.Equal(1, events.WebViewsClosed);

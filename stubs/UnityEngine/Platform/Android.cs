@@ -25,6 +25,10 @@ namespace UnityEngine
         {
             return default(ReturnType);
         }
+
+        public void Dispose()
+        {
+        }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

@@ -72,6 +72,11 @@ namespace UnityEngine.Rendering
             commands.Add(() => computeShader.Dispatch(kernelIndex, threadGroupsX, threadGroupsY, threadGroupsZ));
         }
 
+        public void Release()
+        {
+            commands.Clear();
+        }
+
         internal void Execute()
         {
             foreach (Action command in commands)

@@ -209,5 +209,9 @@ namespace UnityEngine
         {
             return true;
         }
+
+        public void Release()
+        {
+        }
     }
 }

@@ -150,8 +150,9 @@ namespace Evmera
                     scrollRect.horizontal = false;
                     scrollRect.vertical = true;
 
-                    // the viewport leaves room on the right for the scroll bar
+                    // the viewport leaves room on the right for the scroll bar, and clips the messages to its area
                     var viewport = CreateGameObject("Viewport", gameObject);
+                    viewport.AddComponent<RectMask2D>();
                     RectTransform viewportRect = viewport.GetComponent<RectTransform>();
                     Stretch(viewportRect);
                     viewportRect.pivot = new Vector2(0, 1);
