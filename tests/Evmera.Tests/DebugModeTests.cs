@@ -25,7 +25,8 @@ namespace Evmera.Tests
             using (var server = new AdServer())
             {
                 Game.Start();
-                var unit = Game.CreateUnit(MeshData.UnitRatio.Landscape, new Vector3(0f, 0f, 5f));
+                // behind the camera until ImpViz is on, so that its impression comes after that however slow the server is
+                var unit = Game.CreateUnit(MeshData.UnitRatio.Landscape, new Vector3(0f, 0f, -5f));
                 PressKeys(Sequence);
                 Assert.True(Game.RunUntil(Shown));
                 Assert.Equal(1, server.Count(DebugPath));
@@ -44,6 +45,7 @@ namespace Evmera.Tests
 
                 Press("ImpViz");
                 Assert.NotNull(unit.GetComponent<ImpVizComponent>());
+                unit.transform.position = new Vector3(0f, 0f, 5f);
                 Assert.True(Game.RunUntil(() => IsGreenish(unit.MeshRenderer.material.GetColor("_Color"))));
 
                 Press("Close");
