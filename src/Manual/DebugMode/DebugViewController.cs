@@ -27,7 +27,7 @@ namespace Evmera.AdDebug
         public void Show()
         {
             this.canvasView.Show();
-            this.canvasView.ClosedEvent += new Action(this.OnCanvasClosed);
+            this.canvasView.ClosedEvent += this.OnCanvasClosed;
             if (!this.isMenuCreated)
             {
                 // made on the shown canvas: a new button's text is looked up, and only active objects are searched
@@ -50,7 +50,7 @@ namespace Evmera.AdDebug
                     viewController.Hide();
                 }
             }
-            this.canvasView.ClosedEvent -= new Action(this.OnCanvasClosed);
+            this.canvasView.ClosedEvent -= this.OnCanvasClosed;
             this.canvasView.Hide();
         }
         private void CreateMenu()
@@ -70,7 +70,7 @@ namespace Evmera.AdDebug
         private void OnCanvasClosed()
         {
             this.Hide();
-            ActionExtension.SafeInvoke(this.CloseEvent);
+            this.CloseEvent.SafeInvoke();
         }
     }
 }

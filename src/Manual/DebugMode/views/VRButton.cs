@@ -33,7 +33,7 @@ namespace Evmera.AdDebug.Views
             if (time - this.lastPressedTime >= DebugSettings.VR_BUTTON_PRESSED_TIMEOUT)
             {
                 this.lastPressedTime = time;
-                ActionExtension.SafeInvoke(this.OnPressedClickEvent);
+                this.OnPressedClickEvent.SafeInvoke();
             }
         }
         public void OnOut()
