@@ -47,6 +47,13 @@ app.Use(async (context, next) =>
     context.Request.Body.Position = 0;
     context.Items["body"] = body;
     var received = context.Request.Path.Value;
+    // the line is written before the answer leaves, so a client that has the answer finds its request in the log
+    context.Response.OnStarting(() =>
+    {
+        Console.WriteLine($"{context.Request.Method} {received} {Compact(body)} {context.Response.StatusCode}");
+        Console.Out.Flush();
+        return System.Threading.Tasks.Task.CompletedTask;
+    });
 
     var key = context.Request.Path.Value.Substring(1);
     var fail = false;
@@ -67,9 +74,6 @@ app.Use(async (context, next) =>
     }
     else
         await next();
-
-    Console.WriteLine($"{context.Request.Method} {received} {Compact(body)} {context.Response.StatusCode}");
-    Console.Out.Flush();
 });
 app.UseRouting();
 

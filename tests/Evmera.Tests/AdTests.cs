@@ -118,6 +118,7 @@ namespace Evmera.Tests
 
                 Assert.True(Game.RunUntil(() => events.Activated.Count == 2, 6f));
                 Assert.Equal(new[] { unit }, events.Deactivated);
+                Assert.True(Game.RunUntil(() => server.Count("api/ad-rendered") == 2));
                 Assert.Equal(new[] { "box-image", "box-image-video" }, server.Received("api/ad-rendered").Select(body => (string)body["adId"]));
             }
         }

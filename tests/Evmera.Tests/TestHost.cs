@@ -24,6 +24,8 @@ namespace Evmera.Tests
         private static readonly string ServerDll = typeof(AdServer).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>()
             .First(attribute => attribute.Key == "AdServerDll").Value;
 
+        private static readonly System.Net.Http.HttpClient Http = new System.Net.Http.HttpClient();
+
         private readonly Process process;
         private readonly List<string> log = new List<string>();
 
@@ -65,6 +67,16 @@ namespace Evmera.Tests
         // bodies of the requests that reached the path (e.g. "api/postImpression"), in order
         public List<JsonNode> Received(string path)
         {
+            // the server logs a request before answering it; once this request's line is read, so are all before it
+            var marker = "sync-" + Guid.NewGuid().ToString("N");
+            Http.GetAsync(string.Format(EvmeraSettings.HostUrl, marker)).Wait();
+            while (true)
+            {
+                lock (log)
+                    if (log.Any(line => line.Contains(marker)))
+                        break;
+                Thread.Sleep(1);
+            }
             lock (log)
             {
                 return log.Select(line => line.Split(' '))
