@@ -70,13 +70,7 @@ namespace Evmera.Tests
             // the server logs a request before answering it; once this request's line is read, so are all before it
             var marker = "sync-" + Guid.NewGuid().ToString("N");
             Http.GetAsync(string.Format(EvmeraSettings.HostUrl, marker)).Wait();
-            while (true)
-            {
-                lock (log)
-                    if (log.Any(line => line.Contains(marker)))
-                        break;
-                Thread.Sleep(1);
-            }
+            SpinWait.SpinUntil(() => { lock (log) return log.Any(line => line.Contains(marker)); });
             lock (log)
             {
                 return log.Select(line => line.Split(' '))
